@@ -39,6 +39,7 @@ public class FoodScript : MonoBehaviour
         if (coll.gameObject.name=="Ground")
         {
             IsOnPlay = false;
+            StartCoroutine(_Fade());
         }
     }
 

@@ -104,6 +104,7 @@ public class GameManager : MonoBehaviour {
 		// Called once here, and it reschedules itself, so this starts a save that repeats every 30
 		// seconds.
 		SaveMaturation();
+		StartCoroutine(_ReklamGoster());
 	}
 
 	// Update is called once per frame

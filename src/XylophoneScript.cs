@@ -52,5 +52,6 @@ public class XylophoneScript : MonoBehaviour {
 
 	public void StopMusic()
 	{
+		AudMusic.Stop();
 	}
 }
