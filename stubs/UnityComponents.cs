@@ -45,10 +45,11 @@ namespace UnityEngine
         public float length => (float)samples / frequency;
     }
 
-    /// <summary>Plays from Play until Stop, or until the clip's length divided by the pitch has passed.</summary>
+    /// <summary>Plays from Play until Stop, or, unless it loops, until the clip's length divided by the pitch has passed.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
+        public bool loop;
         public float pitch = 1;
         public float volume = 1;
         bool playing;
@@ -61,7 +62,7 @@ namespace UnityEngine
         }
 
         public void Stop() => playing = false;
-        public bool isPlaying => playing && clip != null && (Time.time - start) * pitch < clip.length;
+        public bool isPlaying => playing && clip != null && (loop || (Time.time - start) * pitch < clip.length);
     }
 
     /// <summary>Plays until Stop, or for its duration where the scene gives one.</summary>
