@@ -45,43 +45,39 @@ namespace UnityEngine
         public float length => (float)samples / frequency;
     }
 
-    /// <summary>Plays from Play until Stop, or, unless it loops, until the clip's length divided by the pitch has passed.</summary>
-    public class AudioSource : Behaviour
+    /// <summary>Plays from Play until Stop, or until its length has passed.</summary>
+    public abstract class Playable : Behaviour
+    {
+        bool playing;
+        float start;
+
+        public void Play()
+        {
+            playing = true;
+            start = Time.time;
+        }
+
+        public void Stop() => playing = false;
+        protected bool Playing(float length) => playing && Time.time - start < length;
+    }
+
+    /// <summary>Its length is the clip's divided by the pitch, unless it loops.</summary>
+    public class AudioSource : Playable
     {
         public AudioClip clip;
         public bool loop;
         public float pitch = 1;
         public float volume = 1;
-        bool playing;
-        float start;
-
-        public void Play()
-        {
-            playing = true;
-            start = Time.time;
-        }
-
-        public void Stop() => playing = false;
-        public bool isPlaying => playing && clip != null && (loop || (Time.time - start) * pitch < clip.length);
+        public bool isPlaying => clip != null && Playing(loop ? float.PositiveInfinity : clip.length / pitch);
     }
 
-    /// <summary>Plays until Stop, or for its duration where the scene gives one.</summary>
-    public class ParticleSystem : Component
+    /// <summary>Plays for its duration where the scene gives one.</summary>
+    public class ParticleSystem : Playable
     {
         public float startSize = 1;
         public float emissionRate = 10;
         public float duration;
-        bool playing;
-        float start;
-
-        public void Play()
-        {
-            playing = true;
-            start = Time.time;
-        }
-
-        public void Stop() => playing = false;
-        public bool isPlaying => playing && (duration <= 0 || Time.time - start < duration);
+        public bool isPlaying => Playing(duration > 0 ? duration : float.PositiveInfinity);
     }
 
     /// <summary>Mass 1; a force acts for one physics step of 0.02 s.</summary>
