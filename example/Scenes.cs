@@ -36,8 +36,9 @@ public static class Scenes
         return g;
     }
 
-    static Image[] Images(string name, GameObject parent, int count, Color color) =>
-        Enumerable.Range(0, count).Select(i => { var image = Make<Image>(name + i, parent); image.color = color; return image; }).ToArray();
+    /// <summary>Four empty slots of the mixer, drawn black.</summary>
+    static GameObject[] Slots(string name, GameObject parent) =>
+        Enumerable.Range(0, 4).Select(i => { var image = Make<Image>(name + i, parent); image.color = new Color(0, 0, 0); return image.gameObject; }).ToArray();
 
     public static void MainScene()
     {
@@ -183,11 +184,10 @@ public static class Scenes
         var mixture = Sound(gm.FoodPanel, true).AddComponent<FoodMixtureScript>();
         var mixer = gm.FoodMixturePanel;
         mixture.txtFood = Enumerable.Range(0, 4).Select(i => Make<Text>("StockCount" + i, mixer)).ToArray();
-        var none = new Color(0, 0, 0);
-        mixture.ImgApples = Images("MixApple", mixer, 4, none).Select(i => i.gameObject).ToArray();
-        mixture.ImgBananas = Images("MixBanana", mixer, 4, none).Select(i => i.gameObject).ToArray();
-        mixture.ImgBreads = Images("MixBread", mixer, 4, none).Select(i => i.gameObject).ToArray();
-        mixture.ImgCupCakes = Images("MixCupCake", mixer, 4, none).Select(i => i.gameObject).ToArray();
+        mixture.ImgApples = Slots("MixApple", mixer);
+        mixture.ImgBananas = Slots("MixBanana", mixer);
+        mixture.ImgBreads = Slots("MixBread", mixer);
+        mixture.ImgCupCakes = Slots("MixCupCake", mixer);
         mixture.btnMix = Obj("btnMix", mixer, false);
         mixture.ImgStock = new[] { Make<Image>("Stock", gm.FoodPanel), Make<Image>("MixerStock", mixer) };
         var icons = new[] { "AppleIcon", "BananaIcon", "BreadIcon", "CupCakeIcon" };
