@@ -22,11 +22,11 @@ public class AudioScript : MonoBehaviour
 	}
 	public void MicrophoneRecord()
 	{
-		aud.clip = Microphone.Start("Hebe", false, 10, 44100);
+		aud.clip = Microphone.Start(null, false, 10, 44100);
 	}
 	public void MicrophoneRecordEnd()
 	{
-		Microphone.End("Hebe");
+		Microphone.End(null);
 		aud.clip = SavWav.TrimSilence(aud.clip, 0);
 		aud.Play();
 		Cam.GetComponent<CameraScript>().LastPos();

@@ -80,7 +80,7 @@ public class BirdFlyScript : MonoBehaviour
 
         KeyControl();
         Cam.position = new Vector3(transform.position.x, transform.position.y + 2.5f, transform.position.z + 5);
-        Cam.rotation = Quaternion.Euler(Cam.rotation.x, 180, 0);
+        Cam.rotation = Quaternion.Euler(Cam.eulerAngles.x, 180, 0);
 
 
 		 h = CrossPlatformInputManager.GetAxis("Horizontal");

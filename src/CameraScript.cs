@@ -110,7 +110,7 @@ public class CameraScript : MonoBehaviour
 	}
 	public void ResetView()
 	{
-		transform.rotation = new Quaternion(0, 0, 0, 0);
+		transform.rotation = Quaternion.identity;
 		transform.position = new Vector3(0, 5, -8);
 		Cam.fieldOfView = 90;
 	}

@@ -18,7 +18,7 @@ public class FoodManager : MonoBehaviour
     private float Timer;
     public Text txtTime;
     public GameObject pnlTimeUP;
-    private bool IsCollecting;
+    private static bool IsCollecting;
 
     private AudioSource ThrowSound;
     
@@ -48,6 +48,7 @@ public class FoodManager : MonoBehaviour
     }
     public void ReStart()
     {
+        StopAllCoroutines();
         ThrowSound = GetComponent<AudioSource>();
 
         IsCollecting = true;
@@ -62,7 +63,7 @@ public class FoodManager : MonoBehaviour
         for (int i = 0; i < FoodSay.Length; i++)
         {
             FoodSay[i] = PlayerPrefs.GetInt("FoodSay" + i);
-            txtFood[i].text = FoodSay[i].ToString("# #");
+            txtFood[i].text = FoodSay[i].ToString();
         }
         StartCoroutine(_Locate());
     }
@@ -107,12 +108,13 @@ public class FoodManager : MonoBehaviour
         if (FoodSay[FoodSayInt]<20)
         {
             FoodSay[FoodSayInt]++;
-            STtxtFood[FoodSayInt].text = FoodSay[FoodSayInt].ToString("# #");
+            STtxtFood[FoodSayInt].text = FoodSay[FoodSayInt].ToString();
         }        
     }
 
     public static void EndFoodCollect()
     {
+        IsCollecting = false;
         for (int i = 0; i < FoodSay.Length; i++)
         {
             PlayerPrefs.SetInt("FoodSay" + i, FoodSay[i]);

@@ -74,7 +74,7 @@ public class FoodMixtureScript : MonoBehaviour
         for (int i = 0; i < FoodSayInt.Length; i++)
         {
             FoodSayInt[i] = PlayerPrefs.GetInt("FoodSay" + i);
-            txtFood[i].text = FoodSayInt[i].ToString("# #");
+            txtFood[i].text = FoodSayInt[i].ToString();
             MixerFoodSay[i] = 0;
         }
 
@@ -95,7 +95,7 @@ public class FoodMixtureScript : MonoBehaviour
     {
         for (int i = 0; i < FoodSayInt.Length; i++)
         {
-            STText[i].text = FoodSayInt[i].ToString("# #");
+            STText[i].text = FoodSayInt[i].ToString();
         }
 
         if (ClassFood == 0)
@@ -162,14 +162,16 @@ public class FoodMixtureScript : MonoBehaviour
             STBreads[i].GetComponent<Image>().color = new Color(0f, 0f, 0f);
             STCupCakes[i].GetComponent<Image>().color = new Color(0f, 0f, 0f);
 
+            MixerFoodSay[i] = 0;
             PlayerPrefs.SetInt("FoodSay" + i, FoodSayInt[i]);
-            txtFood[i].text = FoodSayInt[i].ToString("# #");
+            txtFood[i].text = FoodSayInt[i].ToString();
         }
     }
 
 
     public void ExitWithoutAct()
     {
+        btnMix.SetActive(false);
         for (int i = 0; i < 4; i++)
         {
             STApples[i].GetComponent<Image>().color = new Color(0f, 0f, 0f);

@@ -71,13 +71,14 @@ public class OwenScript : MonoBehaviour {
 
 	/// <summary>
 	/// IsFire is cleared at the coroutine's start, so only one close runs; the burner hides and the
-	/// sound stops one second later.
+	/// sound stops one second later, unless the fire was lit again meanwhile.
 	/// </summary>
 	IEnumerator _CloseFire()
 	{
 		IsFire = false;
 		btnFire.enabled = true;
 		yield return new WaitForSeconds(1);
+		if (IsFire) yield break;
 		BurnerMain.SetActive(false);
 		Bar.GetComponent<Scrollbar>().enabled = false;
 		OwenSound.Stop();

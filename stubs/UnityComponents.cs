@@ -2,7 +2,7 @@
  * Stand-in for the Unity engine's components (namespaces UnityEngine and UnityEngine.UI): they keep
  * what the scripts set, so that the host can show it, and nothing is drawn or heard. Sounds and
  * particles play for their length; a Rigidbody is moved by Engine's plain physics. The microphone
- * is a device: it records the 16-bit PCM WAV file that MICROPHONE_WAV names, else silence.
+ * is the default device alone: it records the 16-bit PCM WAV file that MICROPHONE_WAV names, else silence.
  */
 using System;
 using System.Collections.Generic;
@@ -128,8 +128,10 @@ namespace UnityEngine
         static AudioClip recording;
         static float start;
 
+        /// <summary>This machine has the default device alone (null or ""): any other name records nothing.</summary>
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
         {
+            if (!string.IsNullOrEmpty(deviceName)) return null;
             start = Time.time;
             return recording = new AudioClip { name = deviceName, data = new float[lengthSec * frequency], frequency = frequency };
         }

@@ -108,6 +108,8 @@ namespace UnityEngine
         /// <summary>Runs the coroutine at once up to its first yield.</summary>
         public void StartCoroutine(IEnumerator routine) => Engine.Step(new Engine.Routine { owner = this, it = routine });
 
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
         public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
 
         IEnumerator Later(string methodName, float time)

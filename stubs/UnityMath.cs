@@ -44,6 +44,17 @@ namespace UnityEngine
             return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(degrees * Math.PI / 360));
         }
 
+        /// <summary>The angles that Euler takes back to this rotation, each from 0 to 360 degrees.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                Func<double, float> deg = r => (float)((r * 180 / Math.PI + 360) % 360);
+                return new Vector3(deg(Math.Asin(Math.Clamp(2 * (w * x - y * z), -1, 1))),
+                    deg(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))), deg(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+            }
+        }
+
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         /// <summary>A zero quaternion becomes the identity, as the engine's transforms take it.</summary>
@@ -105,6 +116,8 @@ namespace UnityEngine
         readonly List<Transform> children = new List<Transform>();
 
         public Quaternion localRotation { get => local; set => local = value.normalized; }
+
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         public Vector3 position
         {

@@ -112,6 +112,9 @@ public class GameTests : IDisposable
         Assert.True(GameManager.Heat > 0.02f);
         Play("scroll HeatBar 0.02", "wait 3");
         Assert.False(Shown("Burners"));
+        Play("button Owen OpenFire", "scroll HeatBar 0.02", "wait 1.5", "button Owen OpenFire", "wait 1");
+        Assert.True(Shown("Burners"));
+        Assert.True(Get<AudioSource>("Owen").isPlaying);
     }
 
     [Fact]
@@ -138,6 +141,13 @@ public class GameTests : IDisposable
     public void TappedFoodCountsAndIsSavedOnLeaving()
     {
         Launch();
+        Func<int> thrown = () => Engine.All.Count(g => g.name.EndsWith("(Clone)") && g.GetComponent<FoodScript>() != null);
+        Play("button GameManager ActMainPanel", "button GameManager LoadFoodCollect", "wait 2", "key Escape", "wait 0.5");
+        Play("button GameManager ActMainPanel", "button GameManager LoadFoodCollect", "wait 3");
+        Assert.Equal(0, thrown());
+        Play("key Escape", "wait 30");
+        Assert.Equal(0, thrown());
+        Assert.False(Engine.All.First(g => g.name == "TimeUpPanel").activeSelf);
         Play("button GameManager ActMainPanel", "button GameManager LoadFoodCollect", "wait 4");
         var food = Engine.All.First(g => g.name.EndsWith("(Clone)") && g.GetComponent<FoodScript>() != null);
         int kind = food.GetComponent<FoodScript>().FoodClass;
@@ -156,8 +166,15 @@ public class GameTests : IDisposable
         foreach (var i in Enumerable.Range(0, 4)) PlayerPrefs.SetInt("FoodSay" + i, 5);
         Launch();
         OpenMixer();
-        foreach (var icon in new[] { "AppleIcon", "BananaIcon", "BreadIcon", "CupCakeIcon" })
-            for (int i = 0; i < 4; i++) Play("button " + icon + " MoveFood", "button " + icon + " ReMove");
+        Action fill = () =>
+        {
+            foreach (var icon in new[] { "AppleIcon", "BananaIcon", "BreadIcon", "CupCakeIcon" })
+                for (int i = 0; i < 4; i++) Play("button " + icon + " MoveFood", "button " + icon + " ReMove");
+        };
+        fill();
+        Play("button GameManager LoadFoodMixture", "button GameManager LoadFoodMixture", "wait 0.1", "button FoodPanel MixerIn");
+        Assert.False(Shown("btnMix"));
+        fill();
         Assert.True(Shown("btnMix"));
         Play("button FoodPanel MixerRun", "wait 6");
         Assert.InRange(GameManager.FoodStock, 0.45f, 0.55f);
@@ -171,8 +188,11 @@ public class GameTests : IDisposable
     public void FlyingGoesFarAndTheSecondLandingEndsIt()
     {
         Launch();
+        var cam = Get<Transform>("MainCamera");
+        cam.rotation = Quaternion.Euler(20, 180, 0);
         Play("button GameManager LoadFlyPanel", "wait 0.5", "key Space", "wait 2");
         Assert.True(Get<Transform>("Bird2").position.z < -35);
+        Assert.Equal(20f, cam.eulerAngles.x, 2);
         Assert.False(Shown("PanelEnd"));
         Play("key Space", "wait 3");
         Assert.True(Shown("PanelEnd"));
