@@ -32,7 +32,7 @@ public class AudioScript : MonoBehaviour
 		Cam.GetComponent<CameraScript>().LastPos();
 		BirdScript.TalkingStart();
 		StartCoroutine(_SaveSound(aud.clip.length));
-		StartCoroutine(_PitchHebe(aud.clip.length));
+		StartCoroutine(_RandomPitch(aud.clip.length));
 		StartCoroutine(_AnimAct(aud.clip.length));
 	}
 	public void Replay()
@@ -40,7 +40,7 @@ public class AudioScript : MonoBehaviour
 		if (aud.clip != null)
 		{
 			aud.Play();
-			StartCoroutine(_PitchHebe(aud.clip.length));
+			StartCoroutine(_RandomPitch(aud.clip.length));
 			Cam.GetComponent<CameraScript>().LastPos();
 			BirdScript.TalkingStart();
 			StartCoroutine(_AnimAct(aud.clip.length));
@@ -54,14 +54,14 @@ public class AudioScript : MonoBehaviour
 			print("Ses Kaydedildi");
 		}
 	}
-	IEnumerator _PitchHebe(float hebele)
+	IEnumerator _RandomPitch(float length)
 	{
 		aud.pitch = Random.Range(0.6f, 1.4f);
-		yield return new WaitForSeconds(hebele * 0.25f);
+		yield return new WaitForSeconds(length * 0.25f);
 		aud.pitch = Random.Range(0.6f, 1.4f);
-		yield return new WaitForSeconds(hebele * 0.25f);
+		yield return new WaitForSeconds(length * 0.25f);
 		aud.pitch = Random.Range(0.6f, 1.4f);
-		yield return new WaitForSeconds(hebele * 0.25f);
+		yield return new WaitForSeconds(length * 0.25f);
 		aud.pitch = Random.Range(0.6f, 1.4f);
 	}
   

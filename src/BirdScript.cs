@@ -53,7 +53,7 @@ public class BirdScript : MonoBehaviour
         BirdCrackStatus = PlayerPrefs.GetInt("BirdCrackStatus");
         Anim = GetComponent<Animator>();
         STAnim = Anim;
-        StartCoroutine(_HebeAnim());
+        StartCoroutine(_IdleAnim());
         StartCoroutine(_BlackPanel());
 		CrackAyarla();
     }
@@ -152,22 +152,22 @@ public class BirdScript : MonoBehaviour
 
 
 
-    IEnumerator _HebeAnim()
+    IEnumerator _IdleAnim()
     {
         yield return new WaitForSeconds(Random.Range(9, 16));
-        int Hebe = Random.Range(0, 4);
-		if (Hebe!=0)
+        int Idle = Random.Range(0, 4);
+		if (Idle!=0)
 		{
 			if (GameManager.IsFlying || GameManager.IsFooding)
 			{
-				Hebe = 0;
+				Idle = 0;
 			}
 		}
        
-        Anim.SetInteger("Hebe", Hebe);
+        Anim.SetInteger("Hebe", Idle);
         yield return new WaitForSeconds(3);
         Anim.SetInteger("Hebe", 0);
-        StartCoroutine(_HebeAnim());
+        StartCoroutine(_IdleAnim());
     }
 
     void CrackAyarla()

@@ -19,7 +19,7 @@ public class FinalManager : MonoBehaviour
 
     private Animator AnimBirdMain;
     private Animator AnimBirdBody;
-    private Animator Black2;
+    private Animator BlackPanelAnim;
     private Animator CamAnim;
     private Camera Cam;
     private ParticleSystem Part;
@@ -54,7 +54,7 @@ public class FinalManager : MonoBehaviour
         CamAnim.SetInteger("Cam", 4);
 
         yield return new WaitForSeconds(10.0f);
-        Black2.SetTrigger("Black");
+        BlackPanelAnim.SetTrigger("Black");
 
         yield return new WaitForSeconds(3.0f);
         txt.SetActive(true);
@@ -78,7 +78,7 @@ public class FinalManager : MonoBehaviour
         AnimBirdMain = BirdMain.GetComponent<Animator>();
         CamAnim = Cam.GetComponent<Animator>();
         Part = PartObj.GetComponent<ParticleSystem>();
-        Black2 = BlackPanel.GetComponent<Animator>();
+        BlackPanelAnim = BlackPanel.GetComponent<Animator>();
         StartCoroutine(_Act());
     }
 

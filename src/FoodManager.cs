@@ -103,12 +103,12 @@ public class FoodManager : MonoBehaviour
         }      
     }
 
-    public static void FoodKoy(int FoodSayInt)
+    public static void FoodKoy(int FoodClass)
     {
-        if (FoodSay[FoodSayInt]<20)
+        if (FoodSay[FoodClass]<20)
         {
-            FoodSay[FoodSayInt]++;
-            STtxtFood[FoodSayInt].text = FoodSay[FoodSayInt].ToString();
+            FoodSay[FoodClass]++;
+            STtxtFood[FoodClass].text = FoodSay[FoodClass].ToString();
         }        
     }
 

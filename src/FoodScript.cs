@@ -6,13 +6,13 @@ public class FoodScript : MonoBehaviour
 {
     public GameObject Cutted;
     private bool IsOnPlay;
-    private MeshRenderer Heberender;
+    private MeshRenderer FoodRenderer;
     public int FoodClass;
 
     // Start is called before the first frame update
     void Start()
     {
-        Heberender = GetComponent<MeshRenderer>();
+        FoodRenderer = GetComponent<MeshRenderer>();
         IsOnPlay = true;
         Destroy(this.gameObject, 5f);
     }
@@ -46,7 +46,7 @@ public class FoodScript : MonoBehaviour
     IEnumerator _Fade()
     {
         yield return new WaitForSeconds(0.1f);
-        Heberender.material.color = new Color(Heberender.material.color.r, Heberender.material.color.g, Heberender.material.color.b, Heberender.material.color.a - Time.deltaTime);
+        FoodRenderer.material.color = new Color(FoodRenderer.material.color.r, FoodRenderer.material.color.g, FoodRenderer.material.color.b, FoodRenderer.material.color.a - Time.deltaTime);
         StartCoroutine(_Fade());
     }
 

@@ -30,7 +30,7 @@ public class ReklamScript : MonoBehaviour {
 		{
 			interstitial = new InterstitialAd(InterstitialID);
 			interstitial.OnAdLoaded += Interstitial_OnAdLoaded;
-			interstitial.OnAdClosed += İnterstitial_OnAdClosed;
+			interstitial.OnAdClosed += Interstitial_OnAdClosed;
 			ReklamYukleInterstitial();
 		}
 
@@ -74,7 +74,7 @@ public class ReklamScript : MonoBehaviour {
 	
 	
 
-	private void İnterstitial_OnAdClosed(object sender, System.EventArgs e)
+	private void Interstitial_OnAdClosed(object sender, System.EventArgs e)
 	{
 		ReklamYukleInterstitial();
 	}
