@@ -66,7 +66,7 @@ public class CleanerScript : MonoBehaviour
 		{
 			MagicPart.Stop();
 		}
-		Bar.GetComponent<Scrollbar>().enabled = true;
+		Bar.enabled = true;
 		Bar.value = 1;
 		RainPart.Play();
 		MakerPart.Play();

@@ -40,9 +40,9 @@ public class EggScript : MonoBehaviour
         EggAnim = GetComponent<Animator>();
         EggMat = GetComponent<Renderer>();
 
-        EggMeshFilter.mesh = EggMesh[PlayerPrefs.GetInt("EggCrackStatus")];
+        EggMeshFilter.mesh = EggMesh[EggCrackStatus];
         GameManager.MaxMaturation = FinalCrack;
-        GameManager.MatureKat = 1.0f / (float)FinalCrack;
+        GameManager.MatureKat = 1.0f / FinalCrack;
 
         CrackAyarla();
     }

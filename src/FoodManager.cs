@@ -56,7 +56,6 @@ public class FoodManager : MonoBehaviour
 
         STCollecter = FoodCollecter;
         FoodSay = new int[txtFood.Length];
-        STtxtFood = new Text[txtFood.Length];
         STtxtFood = txtFood;
         SpawnKat = 3.0f;
 

@@ -54,21 +54,16 @@ public class FoodMixtureScript : MonoBehaviour
             IsMixing = false;
             STbtnMix = btnMix;
 
-        STApples = new GameObject[4];
         STApples = ImgApples;
 
-        STBananas = new GameObject[4];
         STBananas = ImgBananas;
 
-        STBreads = new GameObject[4];
         STBreads = ImgBreads;
 
-        STCupCakes = new GameObject[4];
         STCupCakes = ImgCupCakes;
 
         FoodSayInt = new int[txtFood.Length];
         MixerFoodSay = new int[txtFood.Length];
-        STText = new Text[txtFood.Length];
         STText = txtFood;
 
         for (int i = 0; i < FoodSayInt.Length; i++)

@@ -86,7 +86,6 @@ public class GameManager : MonoBehaviour {
 		// A missing key reads as 0, so a first run starts with no food.
 		FoodStock = PlayerPrefs.GetFloat("FoodStock");
 		STImgMat = ImgMaturation;
-		STPlayers = new GameObject[Players.Length];
 		STPlayers = Players;
 		ScreenPrepare();
 	}

@@ -61,7 +61,7 @@ public class OwenScript : MonoBehaviour {
 
 	public void OpenFire()
 	{
-		Bar.GetComponent<Scrollbar>().enabled = true;
+		Bar.enabled = true;
 		BurnerMain.SetActive(true);
 		Bar.value = 0.1f;
 		IsFire = true;
@@ -80,7 +80,7 @@ public class OwenScript : MonoBehaviour {
 		yield return new WaitForSeconds(1);
 		if (IsFire) yield break;
 		BurnerMain.SetActive(false);
-		Bar.GetComponent<Scrollbar>().enabled = false;
+		Bar.enabled = false;
 		OwenSound.Stop();
 	}
 }
